@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Storage;
 
 
 namespace _7GameDevelopmentandDesign
@@ -80,7 +79,12 @@ namespace _7GameDevelopmentandDesign
         /// LoadGraphicsContent will be called once per game and is the place to load
         /// all of your content.
         /// </summary>
-        protected override void LoadGraphicsContent(bool loadAllContent)
+        protected override void LoadContent()
+        {
+            LoadGraphicsContent(true);
+        }
+
+        protected void LoadGraphicsContent(bool loadAllContent)
         {
             // Textures are only loaded when all content is requested. The SpriteBatch is rebuilt
             // every time, because it depends on the graphics device.
@@ -105,7 +109,12 @@ namespace _7GameDevelopmentandDesign
         /// UnloadGraphicsContent will be called once per game and is the place to unload
         /// all content.
         /// </summary>
-        protected override void UnloadGraphicsContent(bool unloadAllContent)
+        protected override void UnloadContent()
+        {
+            UnloadGraphicsContent(true);
+        }
+
+        protected void UnloadGraphicsContent(bool unloadAllContent)
         {
             if (unloadAllContent)
             {
@@ -150,7 +159,7 @@ namespace _7GameDevelopmentandDesign
 
             //draws a sprite (any image with a transparent background)
             //the rectangle gives us helpful information like location, the width, and the height.
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.SaveState);
+            spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend);
 
             //Rectangle that represents the size of the background.
             Rectangle SCREEN_RECTANGLE = new Rectangle(0, 0, 800, 600);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 
@@ -63,6 +62,8 @@ namespace _7GameDevelopmentandDesign
         public Game1()
         {
             graphics = new GraphicsDeviceManager(this);
+            graphics.PreferredBackBufferWidth = 800;
+            graphics.PreferredBackBufferHeight = 600;
             content = new ContentManager(Services);
         }
 
@@ -102,7 +103,12 @@ namespace _7GameDevelopmentandDesign
         /// load ResourceManagementMode.Manual content.
         /// </summary>
         /// <param name="loadAllContent">Which type of content to load.</param>
-        protected override void LoadGraphicsContent(bool loadAllContent)
+        protected override void LoadContent()
+        {
+            LoadGraphicsContent(true);
+        }
+
+        protected void LoadGraphicsContent(bool loadAllContent)
         {
 
 
@@ -160,7 +166,12 @@ namespace _7GameDevelopmentandDesign
         /// Disposed by the GraphicsDevice during a Reset.
         /// </summary>
         /// <param name="unloadAllContent">Which type of content to unload.</param>
-        protected override void UnloadGraphicsContent(bool unloadAllContent)
+        protected override void UnloadContent()
+        {
+            UnloadGraphicsContent(true);
+        }
+
+        protected void UnloadGraphicsContent(bool unloadAllContent)
         {
             // Content is unloaded only on a full unload, since the content manager holds all
             // loaded assets.
@@ -280,7 +291,7 @@ namespace _7GameDevelopmentandDesign
 
                 graphics.GraphicsDevice.Clear(Color.DarkRed);
 
-                spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.SaveState);
+                spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend);
 
                 Rectangle startButton = new Rectangle(50, 200, start.Width, start.Height);
                 Rectangle customButton = new Rectangle(425, 50, start.Width, start.Height);
@@ -450,7 +461,7 @@ namespace _7GameDevelopmentandDesign
 
                 graphics.GraphicsDevice.Clear(Color.Bisque);
 
-                spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.SaveState);
+                spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend);
 
                 // The background is drawn at its own pixel size, not stretched to the 800x600
                 // window.
@@ -601,7 +612,7 @@ namespace _7GameDevelopmentandDesign
                 catch { }
                 
 
-                spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.SaveState);
+                spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend);
 
                 for (int i = 0; i < testPik.Length; i++)
                 {
@@ -681,7 +692,7 @@ namespace _7GameDevelopmentandDesign
             if (buy && !menu)
             {
 
-                spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.SaveState);
+                spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend);
 
                 Rectangle shopButton = new Rectangle(225, 125, start.Width, start.Height);
                 Rectangle armorShop = new Rectangle(370, 265, armorButton.Width, armorButton.Height);

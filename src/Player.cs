@@ -812,7 +812,7 @@ namespace _7GameDevelopmentandDesign
 
             // SaveState restores the device state after the sprites are drawn, so the 3D models on
             // the next frame are not drawn with the sprite render states.
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.SaveState);
+            spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend);
             spriteBatch.Draw(cursor, cursorPosition, Color.White);
             // The flash is cleared after one Draw, so each shot shows it for a single frame.
             if (flashFire)
