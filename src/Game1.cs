@@ -237,7 +237,7 @@ namespace _7GameDevelopmentandDesign
                     Math.Pow(big, big);
                 }
 
-                Weapon empty = new Weapon(content.Load<Model>("Content/rarm"), content.Load<Model>("Content/larm"), content.Load<Model>("Content/rarmb"), content.Load<Model>("Content/larmb"), 0, "No Weapon", 0, null);
+                Weapon empty = new Weapon(content.Load<Model>("Content/rarm"), content.Load<Model>("Content/larm"), content.Load<Model>("Content/rarmb"), content.Load<Model>("Content/larmb"), 0, "No Weapon", 0, new Bullet(0, false, 0, 0, null, Vector3.Zero, Vector3.Zero));
 
                 // The player starts with "No Weapon" in all four slots. The pickup code only fills
                 // a slot whose weapon still has that exact name.
@@ -527,6 +527,7 @@ namespace _7GameDevelopmentandDesign
                 // The sprite batch is closed before the 3D obstacles are drawn, so the 2D sprite
                 // state does not apply to the models.
                 spriteBatch.End();
+                graphics.GraphicsDevice.DepthStencilState = DepthStencilState.Default;
 
                 for (int i = 0; i < test.Length; i++)
                 {

@@ -511,13 +511,13 @@ namespace _7GameDevelopmentandDesign
 
                             Game1.soundBank.PlayCue("enemy");
                             
-                            // Left-click hits also apply the back slots' combined damage, not
-                            // rarm's or larm's. Both back bullets must be non-null.
-                            if (rarmb.bullet.damage > 50 ||
-                                    (larmb.bullet.damage > 50 && enemyHealth <= 0)) Game1.soundBank.PlayCue("bitchpwned");
+                            // Left-click hits apply the front slots' combined damage. Both front
+                            // bullets must be non-null.
+                            if (rarm.bullet.damage > 50 ||
+                                    (larm.bullet.damage > 50 && enemyHealth <= 0)) Game1.soundBank.PlayCue("bitchpwned");
 
-                            enemies[c].health -= rarmb.bullet.damage;
-                            enemies[c].health -= larmb.bullet.damage;
+                            enemies[c].health -= rarm.bullet.damage;
+                            enemies[c].health -= larm.bullet.damage;
                             enemyHealth = enemies[c].health;
                             break;
                         }
@@ -553,11 +553,11 @@ namespace _7GameDevelopmentandDesign
 
                             Game1.soundBank.PlayCue("enemy");
                             
-                            if (rarmb.bullet.damage > 50 ||
-                                    (larmb.bullet.damage > 50 && enemyHealth <= 0)) Game1.soundBank.PlayCue("bitchpwned");
+                            if (rarm.bullet.damage > 50 ||
+                                    (larm.bullet.damage > 50 && enemyHealth <= 0)) Game1.soundBank.PlayCue("bitchpwned");
 
-                            enemies[c].health -= rarmb.bullet.damage;
-                            enemies[c].health -= larmb.bullet.damage;
+                            enemies[c].health -= rarm.bullet.damage;
+                            enemies[c].health -= larm.bullet.damage;
                             enemyHealth = enemies[c].health;
                             break;
                         }
@@ -810,8 +810,8 @@ namespace _7GameDevelopmentandDesign
 
 
 
-            // SaveState restores the device state after the sprites are drawn, so the 3D models on
-            // the next frame are not drawn with the sprite render states.
+            // The sprites turn the depth test off; Game1.Draw turns it back on where its 3D drawing
+            // begins, so the 3D models on the next frame are not drawn with the sprite render states.
             spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend);
             spriteBatch.Draw(cursor, cursorPosition, Color.White);
             // The flash is cleared after one Draw, so each shot shows it for a single frame.

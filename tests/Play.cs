@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace _7GameDevelopmentandDesign.Tests
+{
+    /// <summary>
+    /// Runs a Game1, made as Program makes it, one frame at a time on one thread (MonoGame keeps its
+    /// GL calls on the thread that made the first game). The mouse is moved and pressed on the X
+    /// display with xdotool; the held keys are handed to MonoGame's keyboard.
+    /// </summary>
+    static class Play
+    {
+        static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+
+        public static readonly string Root;
+
+        static Play()
+        {
+            // The game reads C:/THEREALDEAL/ from the repository root, where the start runs it.
+            Root = AppContext.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(Root, "C:")))
+                Root = Path.GetDirectoryName(Root);
+            Directory.SetCurrentDirectory(Root);
+            new Thread(() => { foreach (Action action in work.GetConsumingEnumerable()) action(); }) { IsBackground = true }.Start();
+        }
+
+        /// <summary>A new Game1 on its menu.</summary>
+        public static void Menu(Action<Game1> body)
+        {
+            ExceptionDispatchInfo error = null;
+            ManualResetEventSlim done = new ManualResetEventSlim();
+            work.Add(() =>
+            {
+                try
+                {
+                    Game menu = Game1.game1;
+                    Game1.menu = true;
+                    Game1.go = Game1.made = Game1.buy = false;
+                    // Not disposed: disposing a game shuts MonoGame's sound down for the process.
+                    Game1 game = new Game1();
+                    game.IsFixedTimeStep = false;
+                    Frames(game, 2);
+                    body(game);
+                }
+                catch (Exception e) { error = ExceptionDispatchInfo.Capture(e); }
+                Keys();
+                done.Set();
+            });
+            done.Wait();
+            if (error != null) error.Throw();
+        }
+
+        /// <summary>A match begun with the menu's Start button.</summary>
+        public static void Match(Action<Game1> body)
+        {
+            Menu(game => { Click(game, 60, 210); body(game); });
+        }
+
+        /// <summary>Each frame first takes in the window's events, as MonoGame's own loop does.</summary>
+        public static void Frames(Game1 game, int count)
+        {
+            object platform = typeof(Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
+            MethodInfo events = platform.GetType().GetMethod("SdlRunLoop", BindingFlags.NonPublic | BindingFlags.Instance);
+            for (int i = 0; i < count; i++)
+            {
+                events.Invoke(platform, null);
+                game.RunOneFrame();
+            }
+        }
+
+        public static void MoveTo(Game1 game, int x, int y)
+        {
+            Rectangle window = game.Window.ClientBounds;
+            Xdotool("mousemove " + (window.X + x) + " " + (window.Y + y));
+        }
+
+        /// <summary>Holds the button down for the given frames, then one frame released.</summary>
+        public static void Click(Game1 game, int x, int y, int button = 1, int frames = 1)
+        {
+            MoveTo(game, x, y);
+            Xdotool("mousedown " + button);
+            Frames(game, frames);
+            Xdotool("mouseup " + button);
+            Frames(game, 1);
+        }
+
+        public static void Keys(params Keys[] keys)
+        {
+            typeof(Keyboard).GetMethod("SetKeys", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new List<Keys>(keys) });
+        }
+
+        public static T Get<T>(object owner, string field)
+        {
+            return (T)owner.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        public static void Xdotool(string arguments)
+        {
+            using (Process process = Process.Start("xdotool", arguments))
+                process.WaitForExit();
+        }
+    }
+}
