@@ -96,7 +96,7 @@ namespace _7GameDevelopmentandDesign.Tests
                     game.Run();
                 Xdotool("mouseup 1");
                 Assert.False(stopped);
-            });
+            }, fresh: true);
         }
 
         [Fact]

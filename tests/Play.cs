@@ -31,11 +31,17 @@ namespace _7GameDevelopmentandDesign.Tests
             while (!Directory.Exists(Path.Combine(Root, "C:")))
                 Root = Path.GetDirectoryName(Root);
             Directory.SetCurrentDirectory(Root);
-            new Thread(() => { foreach (Action action in work.GetConsumingEnumerable()) action(); }) { IsBackground = true }.Start();
+            new Thread(() => { foreach (Action action in work.GetConsumingEnumerable()) action(); }, 64 << 20) { IsBackground = true }.Start();
         }
 
-        /// <summary>A new Game1 on its menu.</summary>
-        public static void Menu(Action<Game1> body)
+        static Game1 shared;
+
+        /// <summary>
+        /// Game1 on its menu as a start leaves it. The tests share one game, as each new game's GL
+        /// context costs llvmpipe memory that a test run soon runs out of; a fresh one is for a
+        /// test that ends the game's run.
+        /// </summary>
+        public static void Menu(Action<Game1> body, bool fresh = false)
         {
             ExceptionDispatchInfo error = null;
             ManualResetEventSlim done = new ManualResetEventSlim();
@@ -44,16 +50,22 @@ namespace _7GameDevelopmentandDesign.Tests
                 try
                 {
                     Game menu = Game1.game1;
+                    Game1 game = shared;
+                    if (game == null || fresh)
+                        game = new Game1();
+                    if (!fresh)
+                        shared = game;
+                    game.IsFixedTimeStep = false;
                     Game1.menu = true;
                     Game1.go = Game1.made = Game1.buy = false;
-                    // Not disposed: disposing a game shuts MonoGame's sound down for the process.
-                    Game1 game = new Game1();
-                    game.IsFixedTimeStep = false;
+                    foreach (string setting in new[] { "whichBackground", "whichLevel", "count", "c" })
+                        typeof(Game1).GetField(setting, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(game, 0);
+                    typeof(Game1).GetField("enemyCount", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(game, 1);
                     Frames(game, 2);
                     body(game);
                 }
                 catch (Exception e) { error = ExceptionDispatchInfo.Capture(e); }
-                Keys();
+                Hold();
                 done.Set();
             });
             done.Wait();
@@ -81,7 +93,9 @@ namespace _7GameDevelopmentandDesign.Tests
         public static void MoveTo(Game1 game, int x, int y)
         {
             Rectangle window = game.Window.ClientBounds;
-            Xdotool("mousemove " + (window.X + x) + " " + (window.Y + y));
+            // The last pixel is a relative move: SDL takes the pointer's place from input events,
+            // and xdotool's absolute move warps the pointer without one.
+            Xdotool("mousemove " + (window.X + x - 1) + " " + (window.Y + y) + " mousemove_relative 1 0");
         }
 
         /// <summary>Holds the button down for the given frames, then one frame released.</summary>
@@ -94,7 +108,7 @@ namespace _7GameDevelopmentandDesign.Tests
             Frames(game, 1);
         }
 
-        public static void Keys(params Keys[] keys)
+        public static void Hold(params Keys[] keys)
         {
             typeof(Keyboard).GetMethod("SetKeys", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new List<Keys>(keys) });
         }
