@@ -42,10 +42,12 @@ namespace _7GameDevelopmentandDesign.Tests
             {
                 Assert.Equal("THEREALDEAL", game.Window.Title);
                 Assert.Equal(new Rectangle(0, 0, 800, 600), game.GraphicsDevice.Viewport.Bounds);
-                Assert.True(game.menuMusic.IsPlaying);
                 Assert.NotNull(Get<SpriteFont>(game, "nioce"));
                 Assert.Equal(4, Get<Texture2D[]>(game, "thumbs").Count(t => t != null));
+                // The music's wave lasts a tenth of a second: it plays on only by looping.
+                Thread.Sleep(300);
                 Frames(game, 10);
+                Assert.True(game.menuMusic.IsPlaying);
                 Assert.True(Game1.menu);
             });
         }
