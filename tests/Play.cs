@@ -31,15 +31,15 @@ namespace _7GameDevelopmentandDesign.Tests
             while (!Directory.Exists(Path.Combine(Root, "C:")))
                 Root = Path.GetDirectoryName(Root);
             Directory.SetCurrentDirectory(Root);
-            new Thread(() => { foreach (Action action in work.GetConsumingEnumerable()) action(); }, 64 << 20) { IsBackground = true }.Start();
+            new Thread(() => { foreach (Action action in work.GetConsumingEnumerable()) action(); }) { IsBackground = true }.Start();
         }
 
         static Game1 shared;
 
         /// <summary>
-        /// Game1 on its menu as a start leaves it. The tests share one game, as each new game's GL
-        /// context costs llvmpipe memory that a test run soon runs out of; a fresh one is for a
-        /// test that ends the game's run.
+        /// Game1 on its menu as a start leaves it. The tests share one game, as the program has one:
+        /// Mesa's llvmpipe crashed after a handful of games made in one process. A fresh one is for
+        /// a test that ends the game's run.
         /// </summary>
         public static void Menu(Action<Game1> body, bool fresh = false)
         {
