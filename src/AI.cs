@@ -42,8 +42,8 @@ namespace _7GameDevelopmentandDesign
 
         private float rotation = 1;
 
-        private Random randomTwo;
-        private Random random;
+        private Random randomTwo = new Random();
+        private Random random = new Random();
 
 
         /// <summary>
@@ -78,9 +78,9 @@ namespace _7GameDevelopmentandDesign
             // Flat vector from the player to this AI; Y is zeroed so height plays no part in the
             // facing angle.
             Vector3 vecToPlay = new Vector3(position.X - player.position.X, 0, position.Z - player.position.Z);
-            // Acos returns radians in 0 to pi, and the 90 added here is in radians as well,
+            // Acos returns radians in 0 to pi, and a quarter turn is added in radians as well,
             // because Draw feeds rotation straight into CreateRotationY.
-            rotation = (float)Math.Acos((double)((player.position.Z - position.Z) / vecToPlay.Length())) + 90;
+            rotation = (float)Math.Acos((double)((player.position.Z - position.Z) / vecToPlay.Length())) + MathHelper.PiOver2;
             // A Y of 6000 or more means the player is in the holding area; after 200 frames there
             // the player is respawned with no weapons and no ammo.
             if (player.position.Y >= 6000)
@@ -144,14 +144,12 @@ namespace _7GameDevelopmentandDesign
                     if (rarm.bullet.isRay)
                     {
                         fireRate = rarm.fireRate + 100;
-                        // These seeds come from the current position, so two shots from the same
-                        // spot give the same aim offset.
-                        random = new Random((int)position.X);
-                        randomTwo = new Random((int)position.Z);
-                        // The second argument of a Ray is a direction, but a jittered player
-                        // position is passed; the jitter is plus or minus 20 on X and Z, since
-                        // Next's upper bound is exclusive.
-                        Ray ray = new Ray(position, new Vector3(player.position.X + random.Next(-20, 20), 0, player.position.Z + random.Next(-20, 20)));
+                        // Fresh generators give each shot its own aim offset, wherever it is fired.
+                        random = new Random();
+                        randomTwo = new Random();
+                        // The ray points from this AI to the player, jittered by -20 to 19 on X
+                        // and Z, since Next's upper bound is exclusive.
+                        Ray ray = new Ray(position, new Vector3(player.position.X - position.X + random.Next(-20, 20), 0, player.position.Z - position.Z + random.Next(-20, 20)));
                         float? ans = ray.Intersects(player.spheres[0]);
                         // A null float? compares false, so the first test already keeps out a
                         // miss.
@@ -160,8 +158,8 @@ namespace _7GameDevelopmentandDesign
                             if (!rarm.name.ToString().Equals("Sword"))
                                 Game1.soundBank.PlayCue("whir");
                         }
-                        // Each player sphere the ray crosses deals damage again, so one shot can
-                        // hit several times.
+                        // The first player sphere the ray crosses takes the shot; one shot hits
+                        // once.
                         foreach (BoundingSphere sphere in player.spheres)
                         {
                             ans = ray.Intersects(sphere);
@@ -177,6 +175,7 @@ namespace _7GameDevelopmentandDesign
                                     player.position = new Vector3(60, 6000, 60);
                                     player.health = 100;
                                 }
+                                break;
                             }
                         }
                     }
@@ -248,8 +247,7 @@ namespace _7GameDevelopmentandDesign
                     }
                 }
             }
-            // Leaving the arena past the far corner causes a random respawn inside it. Random and
-            // randomTwo are only set once a shot has been fired or a 150-frame cycle has passed.
+            // Leaving the arena past the far corner causes a random respawn inside it.
             if (position.X >= obsticals[obsticals.Length - 1].location.X 
                 || position.Z >= obsticals[obsticals.Length - 1].location.Z)
             {

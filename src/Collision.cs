@@ -22,11 +22,12 @@ namespace _7GameDevelopmentandDesign
         }
         public static bool bulletIntersects(Model first, Ray ray)
         {
-            // The ray is not read; any model with at least one mesh gives true, and an empty mesh
-            // list gives false.
+            // True when the ray crosses any mesh's bounding sphere, in the model's own untransformed
+            // coordinates; an empty mesh list gives false.
             foreach (ModelMesh mesh in first.Meshes)
             {
-                return true;
+                if (ray.Intersects(mesh.BoundingSphere) != null)
+                    return true;
             }
             return false;
         }

@@ -221,7 +221,7 @@ namespace _7GameDevelopmentandDesign
                     // Z between 0 and the location of the last obstacle read. The last obstacle is
                     // treated as the far corner of the map, so the level and weapon files must not
                     // be empty, and the weapon file needs at least six entries.
-                    testPik[i] = new Pickup(true, 0, content.Load<Model>("Content/" + testWep[whichWep].name), testWep[whichWep].name, new Vector3(new Random(Mouse.GetState().Y).Next((int)test[test.Length - 1].location.X), 0, new Random().Next((int)test[test.Length - 1].location.Z)));
+                    testPik[i] = new Pickup(true, 0, content.Load<Model>("Content/" + testWep[whichWep].name), testWep[whichWep].name, new Vector3(new Random().Next((int)test[test.Length - 1].location.X), 0, new Random().Next((int)test[test.Length - 1].location.Z)));
                 }
                 // This reloads the chosen background by the Name given to it in
                 // LoadGraphicsContent, so those names must match the content asset names.
@@ -406,8 +406,9 @@ namespace _7GameDevelopmentandDesign
                     }
                 }
 
-                if (leetbutton.Contains(Mouse.GetState().X, Mouse.GetState().Y) && Mouse.GetState().LeftButton.ToString().Equals("Pressed"))
+                if (leetbutton.Contains(Mouse.GetState().X, Mouse.GetState().Y) && Mouse.GetState().LeftButton.ToString().Equals("Pressed") && c < 1)
                 {
+                    c++;
 
                     System.Diagnostics.Process.Start("C:\\THEREALDEAL\\LEETSauce\\LeetSauce v1.0.exe"); 
                 }
@@ -417,7 +418,8 @@ namespace _7GameDevelopmentandDesign
                 if (!quitButton.Contains(Mouse.GetState().X, Mouse.GetState().Y) && menu == true && !startButton.Contains(Mouse.GetState().X, Mouse.GetState().Y))
                     count = 0;
 
-                // Releasing the mouse re-arms the one-step latch for all the arrow buttons.
+                // Releasing the mouse re-arms the one-step latch for all the arrow buttons and the
+                // stickman.
                 if (Mouse.GetState().LeftButton.ToString().Equals("Released"))
                     c = 0;
 
@@ -573,7 +575,7 @@ namespace _7GameDevelopmentandDesign
                 {
                     // A bullet that touches any obstacle sphere is removed from the player's
                     // projectiles.
-                    foreach (Bullet projectile in player.projectiles)
+                    foreach (Bullet projectile in player.projectiles.ToArray())
                     {
                         for (int i = 0; i < test.Length; i++)
                         {
@@ -588,7 +590,7 @@ namespace _7GameDevelopmentandDesign
 
                 try
                 {
-                    foreach (Bullet projectile in player.projectiles)
+                    foreach (Bullet projectile in player.projectiles.ToArray())
                     {
                         for (int i = 0; i < enemies.Length; i++)
                         {

@@ -18,7 +18,7 @@ namespace _7GameDevelopmentandDesign
         Cue music = null;
         /// <summary>
         /// The camera always sits 100 above and 50 along +Z from the player. Move resets this
-        /// offset after every step.
+        /// offset after every step, and Update after the jump and gravity.
         /// </summary>
         public Vector3 cameraPosition = new Vector3(0, 100, 50);
         public Vector3 position;
@@ -70,8 +70,8 @@ namespace _7GameDevelopmentandDesign
         int newScroll;
         public BoundingSphere[] spheres;
         /// <summary>
-        /// Health of the last enemy hit. It is read on the next hit to decide whether the kill cue
-        /// plays.
+        /// Health of the last enemy hit. It is read right after the hit to decide whether the kill
+        /// cue plays.
         /// </summary>
         int enemyHealth = 100;
         public bool hit = false;
@@ -156,8 +156,9 @@ namespace _7GameDevelopmentandDesign
             // -asin(dy / distance). Example: a mouse 100 px straight above center gives dy=-100,
             // distance=100, so B = pi/2. Asin only covers -pi/2..pi/2, so left and right of center
             // give the same B. Draw tells them apart with the X > width/2 test. With the mouse
-            // exactly at center the quotient is 0/0 and B becomes NaN.
+            // exactly at center the quotient is 0/0, and B is taken as 0 instead of NaN.
             B = -1 * Math.Asin((Mouse.GetState().Y - (height / 2)) / Math.Sqrt(Math.Pow((Mouse.GetState().X - (width / 2)), 2) + Math.Pow((Mouse.GetState().Y - (height / 2)), 2)));
+            if (double.IsNaN(B)) B = 0;
             Keys[] keystroke = keyboard.GetPressedKeys();
 
 
@@ -248,9 +249,9 @@ namespace _7GameDevelopmentandDesign
                     new Bullet(0, false, 0, 0, null, Vector3.Zero, Vector3.Zero));
                     // Screen offset of the cursor from center, mapped onto X and Z, is the throw
                     // direction for slots 1 and 2. With the cursor exactly at center this is a
-                    // zero vector before Normalize.
+                    // zero vector, left unnormalized, so the weapon drops where the player stands.
                     Vector3 directionc = new Vector3(Mouse.GetState().X - width / 2f, 0, Mouse.GetState().Y - height / 2f);
-                    directionc.Normalize();
+                    if (directionc != Vector3.Zero) directionc.Normalize();
                     // The weapon's model is loaded from "Content/" plus the weapon name, so every
                     // throwable weapon's name must match a content asset.
                     if (colorOne.Equals(Color.Red)) if (!rarm.name.Equals("No Weapon"))
@@ -323,6 +324,7 @@ namespace _7GameDevelopmentandDesign
             {
                 position.Y -= 1;
             }
+            cameraPosition = new Vector3(position.X, position.Y + 100, position.Z + 50);
 
             // One wheel notch is 120 units, so this counts notches, with the sign flipped. The
             // result is clamped to 0..19 and spreads the back arms apart in Draw: slot 3 turns by
@@ -354,15 +356,15 @@ namespace _7GameDevelopmentandDesign
 
                 Matrix[] transformrb = new Matrix[bulletCase_bright.Bones.Count];
                 bulletCase_bright.CopyAbsoluteBoneTransformsTo(transformrb);
-                // armRotater is converted from degrees here. Both back-arm rays start at the
-                // player's position with Y=1 before normalizing and negation, so they angle
-                // downward.
-                float angle = MathHelper.ToRadians(armRotater);
+                // armRotater is already in radians, as Draw and the throw use it. Both back-arm
+                // rays start at the player's position with Y=1 before normalizing and negation, so
+                // they angle downward.
+                float angle = armRotater;
 
                 float datax1 = (float)Math.Sin(angle), dataz1 = (float)Math.Cos(angle);
                 Vector3 shootersb = new Vector3(datax1, 1, dataz1);
                 shootersb.Normalize();
-                angle = MathHelper.ToRadians(armRotatel);
+                angle = armRotatel;
                 float datax2 = (float)Math.Sin(angle), dataz2 = (float)Math.Cos(angle);
                 Vector3 shootersl = new Vector3(datax2, 1, dataz2);
                 shootersl.Normalize();
@@ -372,7 +374,8 @@ namespace _7GameDevelopmentandDesign
                       -1 * shootersl);
 
                 #region Target Bounding Spheres and Ray Detection
-                // This local hides the public hit field. The two slot blocks below share it.
+                // This local hides the public hit field. The two slot blocks below share it, and
+                // each clears it before its own search.
                 bool hit = false;
                 if (rarmb.bullet != null && rarmb.bullet.isRay && ammorb > 0 && fireRaterb == 0)
                 {
@@ -407,16 +410,11 @@ namespace _7GameDevelopmentandDesign
 
                             Game1.soundBank.PlayCue("enemy");
                             
-                            // The damage dealt is the sum of both back weapons' bullet damage,
-                            // whichever slot fired. larmb.bullet must be non-null here even when
-                            // only slot 3 fired.
-                            if (rarmb.bullet.damage > 50 ||
-                                    (larmb.bullet.damage > 50 && enemyHealth <= 0)) Game1.soundBank.PlayCue("bitchpwned");
-
+                            // The damage dealt is the firing slot's own bullet damage; the kill
+                            // cue plays when more than 50 of it brings this enemy to 0 or below.
                             enemies[c].health -= rarmb.bullet.damage;
-                            enemies[c].health -= larmb.bullet.damage;
-                            // Stored for the next hit's kill-cue test, not for this one.
                             enemyHealth = enemies[c].health;
+                            if (rarmb.bullet.damage > 50 && enemyHealth <= 0) Game1.soundBank.PlayCue("bitchpwned");
                             break;
                         }
 
@@ -424,6 +422,7 @@ namespace _7GameDevelopmentandDesign
                 }
                 if (larmb.bullet != null && larmb.bullet.isRay && ammolb > 0 && fireRatelb == 0)
                 {
+                    hit = false;
                     fireRatelb = larmb.fireRate;
                     ammolb--;
                     flashFire = true;
@@ -454,12 +453,9 @@ namespace _7GameDevelopmentandDesign
 
                             Game1.soundBank.PlayCue("enemy");
                             
-                            if (rarmb.bullet.damage > 50 ||
-                                    (larmb.bullet.damage > 50 && enemyHealth <= 0)) Game1.soundBank.PlayCue("bitchpwned");
-
-                            enemies[c].health -= rarmb.bullet.damage;
                             enemies[c].health -= larmb.bullet.damage;
                             enemyHealth = enemies[c].health;
+                            if (larmb.bullet.damage > 50 && enemyHealth <= 0) Game1.soundBank.PlayCue("bitchpwned");
                             break;
                         }
 
@@ -511,14 +507,9 @@ namespace _7GameDevelopmentandDesign
 
                             Game1.soundBank.PlayCue("enemy");
                             
-                            // Left-click hits apply the front slots' combined damage. Both front
-                            // bullets must be non-null.
-                            if (rarm.bullet.damage > 50 ||
-                                    (larm.bullet.damage > 50 && enemyHealth <= 0)) Game1.soundBank.PlayCue("bitchpwned");
-
                             enemies[c].health -= rarm.bullet.damage;
-                            enemies[c].health -= larm.bullet.damage;
                             enemyHealth = enemies[c].health;
+                            if (rarm.bullet.damage > 50 && enemyHealth <= 0) Game1.soundBank.PlayCue("bitchpwned");
                             break;
                         }
 
@@ -527,6 +518,7 @@ namespace _7GameDevelopmentandDesign
                 }
                 if (larm.bullet != null && larm.bullet.isRay && ammol > 0 && fireRatel == 0)
                 {
+                    hit = false;
                     fireRatel = larm.fireRate;
                     ammol--;
                     flashFire = true;
@@ -553,12 +545,9 @@ namespace _7GameDevelopmentandDesign
 
                             Game1.soundBank.PlayCue("enemy");
                             
-                            if (rarm.bullet.damage > 50 ||
-                                    (larm.bullet.damage > 50 && enemyHealth <= 0)) Game1.soundBank.PlayCue("bitchpwned");
-
-                            enemies[c].health -= rarm.bullet.damage;
                             enemies[c].health -= larm.bullet.damage;
                             enemyHealth = enemies[c].health;
+                            if (larm.bullet.damage > 50 && enemyHealth <= 0) Game1.soundBank.PlayCue("bitchpwned");
                             break;
                         }
 

@@ -20,12 +20,27 @@ namespace _7GameDevelopmentandDesign.Tests
             return Get<AI[]>(game, "enemies")[0];
         }
 
-        /// <summary>Puts the enemy between the origin and the player, where its aim finds him, ready to fire.</summary>
-        static void InRange(Game1 game, AI enemy, Player player)
+        /// <summary>
+        /// Puts the enemy 6 units on the player's +X side, ready to fire, until a shot hits him: its
+        /// aim is jittered, so some shots miss.
+        /// </summary>
+        static void ShootUntilHit(Game1 game, AI enemy, Player player)
         {
-            enemy.position = player.position * 0.9f;
-            Frames(game, 1);
-            typeof(AI).GetField("fireRate", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(enemy, 0);
+            int health = player.health;
+            for (int i = 0; i < 40 && player.health == health && player.position.Y != 6000; i++)
+            {
+                enemy.position = new Vector3(player.position.X + 6, 0, player.position.Z);
+                typeof(AI).GetField("fireRate", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(enemy, 0);
+                Frames(game, 1);
+            }
+        }
+
+        /// <summary>Puts the enemy at full health where the next shot looks for it.</summary>
+        static void Place(AI enemy, Vector3 at)
+        {
+            enemy.position = at;
+            enemy.spheres[0].Center = at;
+            enemy.health = 100;
         }
 
         [Fact]
@@ -78,13 +93,13 @@ namespace _7GameDevelopmentandDesign.Tests
             {
                 Player player = Get<Player>(game, "player");
                 Pickup[] pickups = Get<Pickup[]>(game, "testPik");
+                player.position = pickups[0].location;
+                Frames(game, 1);
+                Assert.Equal("No Weapon", player.larm.name);
                 Hold(Keys.D2);
                 Frames(game, 1);
                 Hold();
                 Assert.Equal(new[] { Color.Black, Color.Red, Color.Black, Color.Black }, new[] { player.colorOne, player.colorTwo, player.colorThree, player.colorFour });
-
-                player.position = pickups[0].location;
-                Frames(game, 1);
                 Assert.Equal(pickups[0].name, player.larm.name);
                 Assert.Equal(Named(game, pickups[0].name).ammo, player.ammol);
                 Assert.Equal("No Weapon", player.rarm.name);
@@ -99,22 +114,38 @@ namespace _7GameDevelopmentandDesign.Tests
         [Fact]
         public void ClicksFireTheirSlotsRayWeapons()
         {
-            Match(game =>
+            Menu(game =>
             {
+                Click(game, 615, 125);
+                Click(game, 60, 210);
                 Player player = Get<Player>(game, "player");
-                AI enemy = Enemy(game);
+                AI[] enemies = Get<AI[]>(game, "enemies");
+                Vector3 ground = new Vector3(player.position.X, 0, player.position.Z);
                 player.rarm = Named(game, "M4");
                 player.ammor = 5;
+                player.larm = Named(game, "Shotgun");
+                player.ammol = 5;
                 player.rarmb = Named(game, "Shotgun");
                 player.ammorb = 5;
-                enemy.position = player.position + new Vector3(30, 0, 0);
-                enemy.spheres[0].Center = enemy.position;
+                player.larmb = Named(game, "M4");
+                player.ammolb = 5;
+                // Each slot deals its own damage to the enemy on its ray; the other is untouched.
+                Place(enemies[0], ground + new Vector3(0, 0, 40));
+                Place(enemies[1], ground + new Vector3(30, 0, 0));
                 Click(game, 700, 300);
-                Assert.Equal(100 - 15, enemy.health);
-                Assert.Equal(4, player.ammor);
-                Assert.Equal(5, player.ammorb);
+                Assert.Equal(100 - 15 - 45, enemies[1].health);
+                Assert.Equal(100, enemies[0].health);
+                Assert.Equal(new[] { 4, 4, 5 }, new[] { player.ammor, player.ammol, player.ammorb });
 
-                Click(game, 700, 300, 3);
+                // The back rays follow the arm as drawn, in radians, 45 degrees downward.
+                MoveTo(game, 400, 500);
+                Frames(game, 1);
+                float arm = Get<float>(player, "armRotater");
+                Place(enemies[0], ground + new Vector3(40, 0, 0));
+                Place(enemies[1], ground - 5.5f * new Vector3((float)Math.Sin(arm), 0, (float)Math.Cos(arm)));
+                Click(game, 400, 500, 3);
+                Assert.Equal(100 - 45 - 15, enemies[1].health);
+                Assert.Equal(100, enemies[0].health);
                 Assert.Equal(4, player.ammorb);
             });
         }
@@ -201,8 +232,7 @@ namespace _7GameDevelopmentandDesign.Tests
                 Assert.Equal("M4", enemy.rarm.name);
 
                 int health = player.health;
-                InRange(game, enemy, player);
-                Frames(game, 1);
+                ShootUntilHit(game, enemy, player);
                 Assert.True(player.health < health);
 
                 enemy.health = 0;
@@ -210,6 +240,13 @@ namespace _7GameDevelopmentandDesign.Tests
                 Assert.Equal(100, enemy.health);
                 Assert.Equal(1, player.Score);
                 Assert.Equal("Pistol", enemy.rarm.name);
+
+                // One past the far corner before it has fired or picked a heading comes back inside.
+                Vector3 corner = Get<Obstical[]>(game, "test").Last().location;
+                AI fresh = new AI(corner + new Vector3(5, 0, 5), enemy.body, enemy.rarm, enemy.larm, enemy.rarmb, enemy.larmb, 50, null);
+                Get<AI[]>(game, "enemies")[0] = fresh;
+                Frames(game, 1);
+                Assert.True(fresh.position.X < corner.X && fresh.position.Z < corner.Z);
             });
         }
 
@@ -222,9 +259,7 @@ namespace _7GameDevelopmentandDesign.Tests
                 player.rarm = Named(game, "M4");
                 player.ammor = 9;
                 player.health = 1;
-                InRange(game, Enemy(game), player);
-                for (int i = 0; i < 5 && player.position.Y != 6000; i++)
-                    Frames(game, 1);
+                ShootUntilHit(game, Enemy(game), player);
                 Assert.Equal(6000, player.position.Y);
 
                 Frames(game, 199);

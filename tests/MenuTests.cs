@@ -107,15 +107,17 @@ namespace _7GameDevelopmentandDesign.Tests
             string folder = Directory.CreateTempSubdirectory().FullName;
             string output = Path.Combine(folder, "editor.txt");
             string editor = Path.Combine(folder, "C:\\THEREALDEAL\\LEETSauce\\LeetSauce v1.0.exe");
-            File.WriteAllText(editor, "#!/bin/sh\nexec '" + Root + "/stubs/LeetSauce.sh' > '" + output + "'\n");
+            File.WriteAllText(editor, "#!/bin/sh\nexec '" + Root + "/stubs/LeetSauce.sh' >> '" + output + "'\n");
             File.SetUnixFileMode(editor, UnixFileMode.UserRead | UnixFileMode.UserExecute);
             Environment.SetEnvironmentVariable("PATH", folder + ":" + Environment.GetEnvironmentVariable("PATH"));
             Menu(game =>
             {
-                Click(game, 785, 585);
+                // Held for five frames, it starts one editor.
+                Click(game, 785, 585, frames: 5);
                 for (int i = 0; i < 100 && !(File.Exists(output) && File.ReadAllText(output).Contains("LeetSauce")); i++)
                     Thread.Sleep(50);
-                Assert.Contains("LeetSauce level editor", File.ReadAllText(output));
+                Thread.Sleep(500);
+                Assert.Contains("LeetSauce level editor", Assert.Single(File.ReadAllLines(output)));
                 Frames(game, 5);
                 Assert.True(Game1.menu);
             });
@@ -140,6 +142,7 @@ namespace _7GameDevelopmentandDesign.Tests
                 Assert.Equal(20, pickups.Length);
                 Assert.All(pickups, p => Assert.Contains(p.name, weapons.Take(6).Select(w => w.name)));
                 Assert.All(pickups, p => Assert.True(p.location.X < corner.X && p.location.Z < corner.Z));
+                Assert.True(pickups.Select(p => p.location.X).Distinct().Count() > 1);
                 Assert.Equal(3, Get<AI[]>(game, "enemies").Count(e => e != null));
                 Player player = Get<Player>(game, "player");
                 Assert.All(new[] { player.rarm, player.larm, player.rarmb, player.larmb }, w => Assert.Equal("No Weapon", w.name));

@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
@@ -72,10 +73,30 @@ namespace _7GameDevelopmentandDesign.Tests
             if (error != null) error.Throw();
         }
 
-        /// <summary>A match begun with the menu's Start button.</summary>
+        /// <summary>
+        /// A match begun with the menu's Start button. Start scatters the pickups, and an enemy may
+        /// take one on its first step: it is begun again until none did, and the pickups are then set
+        /// in a column on the far side, away from the spawn.
+        /// </summary>
         public static void Match(Action<Game1> body)
         {
-            Menu(game => { Click(game, 60, 210); body(game); });
+            Menu(game =>
+            {
+                Click(game, 60, 210);
+                for (int i = 0; i < 20 && Get<AI[]>(game, "enemies").Any(e => e.rarm.name != "Pistol"); i++)
+                {
+                    Hold(Keys.Escape);
+                    Frames(game, 1);
+                    Hold();
+                    Frames(game, 1);
+                    Click(game, 60, 210);
+                }
+                Pickup[] pickups = Get<Pickup[]>(game, "testPik");
+                float x = Get<Obstical[]>(game, "test").Last().location.X - 24;
+                for (int i = 0; i < pickups.Length; i++)
+                    pickups[i] = new Pickup(true, 0, pickups[i].visual, pickups[i].name, new Vector3(x, 0, 20 + 8 * i));
+                body(game);
+            });
         }
 
         /// <summary>Each frame first takes in the window's events, as MonoGame's own loop does.</summary>
