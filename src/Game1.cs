@@ -27,11 +27,11 @@ namespace _7GameDevelopmentandDesign
 
         public static Game game1 = new Game();
 
-        Obstical[] test = new Obstical[56625];
+        Obstical[] obsticals = new Obstical[56625];
 
-        Weapon[] testWep = new Weapon[1];
+        Weapon[] weapons = new Weapon[1];
 
-        Pickup[] testPik = new Pickup[20];
+        Pickup[] pickups = new Pickup[20];
 
         int enemiesTotal;
 
@@ -200,16 +200,16 @@ namespace _7GameDevelopmentandDesign
                 
                 // The level file is picked by whichLevel, which the menu arrows keep between 0 and
                 // 3, so it always indexes one of the four names set in LoadGraphicsContent.
-                test = MapReader.ReadText("C:/THEREALDEAL/Levels/" + levels[whichLevel] + ".txt", content);
+                obsticals = MapReader.ReadText("C:/THEREALDEAL/Levels/" + levels[whichLevel] + ".txt", content);
 
-                testWep = MapReader.ReadWeaponDef("C:/THEREALDEAL/weapondef.txt", content);
+                weapons = MapReader.ReadWeaponDef("C:/THEREALDEAL/weapondef.txt", content);
 
            
 
                 int a = 1;
 
                 int whichWep = 0;
-                for (int i = 0; i < testPik.Length; i++)
+                for (int i = 0; i < pickups.Length; i++)
                 {
                     for (int j = 0; j < 7000; j++)
                     {
@@ -221,7 +221,7 @@ namespace _7GameDevelopmentandDesign
                     // Z between 0 and the location of the last obstacle read. The last obstacle is
                     // treated as the far corner of the map, so the level and weapon files must not
                     // be empty, and the weapon file needs at least six entries.
-                    testPik[i] = new Pickup(true, 0, content.Load<Model>("Content/" + testWep[whichWep].name), testWep[whichWep].name, new Vector3(new Random().Next((int)test[test.Length - 1].location.X), 0, new Random().Next((int)test[test.Length - 1].location.Z)));
+                    pickups[i] = new Pickup(true, 0, content.Load<Model>("Content/" + weapons[whichWep].name), weapons[whichWep].name, new Vector3(new Random().Next((int)obsticals[obsticals.Length - 1].location.X), 0, new Random().Next((int)obsticals[obsticals.Length - 1].location.Z)));
                 }
                 // This reloads the chosen background by the Name given to it in
                 // LoadGraphicsContent, so those names must match the content asset names.
@@ -252,22 +252,22 @@ namespace _7GameDevelopmentandDesign
 
                 // The player moves first, then the collision state is refreshed from the new
                 // position, and then the enemies react to it in the same frame.
-                player.Update(keyboardState, test, graphics, content, enemies);
+                player.Update(keyboardState, obsticals, graphics, content, enemies);
 
 
                 Collision.Update(player.position, player.body);
 
-                for (int i = 0; i < test.Length; i++)
+                for (int i = 0; i < obsticals.Length; i++)
                 {
                     // Obstacles named "SPAWN" mark spawn points only. They are skipped for
                     // collision and drawing.
-                    if (!(test[i].name.Equals("SPAWN") || test[i] == null))
-                        Collision.Update(test[i].location, test[i].visual);
+                    if (!(obsticals[i].name.Equals("SPAWN") || obsticals[i] == null))
+                        Collision.Update(obsticals[i].location, obsticals[i].visual);
                 }
 
                 foreach (AI enemy in enemies)
                 {
-                    enemy.Update(player, testPik, testWep, test, content);
+                    enemy.Update(player, pickups, weapons, obsticals, content);
                 }
             }
 
@@ -490,17 +490,17 @@ namespace _7GameDevelopmentandDesign
                 // frame.
                 BoundingSphere tempSphere = new BoundingSphere(player.position, 80);
 
-                for (int i = 0; i < test.Length; i++)
+                for (int i = 0; i < obsticals.Length; i++)
                 {
-                    if (tempSphere.Intersects(test[i].spheres[0]))
+                    if (tempSphere.Intersects(obsticals[i].spheres[0]))
                     {
-                        if (!(test[i].name.Equals("SPAWN") || test[i] == null))
+                        if (!(obsticals[i].name.Equals("SPAWN") || obsticals[i] == null))
                         {
                             // On a hit, the player is put back at the old position, moved 0.35
                             // against the direction of travel on both X and Z. For example, moving
                             // from (10,5) to (9,6) places the player at (10.35, 4.65). Y is forced
                             // to 0.
-                            if (player.spheres[0].Intersects(test[i].spheres[0]))
+                            if (player.spheres[0].Intersects(obsticals[i].spheres[0]))
                             {
 
                                 if (player.position.X <= player.oldPosition.X && player.position.Z >= player.oldPosition.Z)
@@ -522,21 +522,21 @@ namespace _7GameDevelopmentandDesign
 
                 // Reaching the far corner's X or Z sends the player to a random point from 30 up
                 // to that bound on each axis.
-                if (player.position.X >= test[test.Length - 1].location.X || player.position.Z >= test[test.Length - 1].location.Z)
+                if (player.position.X >= obsticals[obsticals.Length - 1].location.X || player.position.Z >= obsticals[obsticals.Length - 1].location.Z)
                 {
-                    player.position = new Vector3(new Random().Next(30, (int)test[test.Length - 1].location.X), 0, new Random().Next(30, (int)test[test.Length - 1].location.Z));
+                    player.position = new Vector3(new Random().Next(30, (int)obsticals[obsticals.Length - 1].location.X), 0, new Random().Next(30, (int)obsticals[obsticals.Length - 1].location.Z));
                 }
                 // The sprite batch is closed before the 3D obstacles are drawn, so the 2D sprite
                 // state does not apply to the models.
                 spriteBatch.End();
                 graphics.GraphicsDevice.DepthStencilState = DepthStencilState.Default;
 
-                for (int i = 0; i < test.Length; i++)
+                for (int i = 0; i < obsticals.Length; i++)
                 {
-                    if (tempSphere.Intersects(test[i].spheres[0]))
+                    if (tempSphere.Intersects(obsticals[i].spheres[0]))
                     {
-                        if (!(test[i].name.Equals("SPAWN") || test[i] == null))
-                            test[i].draw(player.position, player.aspectRatio, player.cameraPosition);
+                        if (!(obsticals[i].name.Equals("SPAWN") || obsticals[i] == null))
+                            obsticals[i].draw(player.position, player.aspectRatio, player.cameraPosition);
                     }
                 }
 
@@ -560,12 +560,12 @@ namespace _7GameDevelopmentandDesign
                 }
 
 
-                for (int i = 0; i < testPik.Length; i++)
+                for (int i = 0; i < pickups.Length; i++)
                 {
 
-                    if (tempSphere.Intersects(testPik[i].spheres))
+                    if (tempSphere.Intersects(pickups[i].spheres))
                     {
-                        testPik[i].draw(player.position, player.aspectRatio, player.cameraPosition);
+                        pickups[i].draw(player.position, player.aspectRatio, player.cameraPosition);
                     }
                 }
 
@@ -577,9 +577,9 @@ namespace _7GameDevelopmentandDesign
                     // projectiles.
                     foreach (Bullet projectile in player.projectiles.ToArray())
                     {
-                        for (int i = 0; i < test.Length; i++)
+                        for (int i = 0; i < obsticals.Length; i++)
                         {
-                            if (projectile.sphere.Intersects(test[i].spheres[0]))
+                            if (projectile.sphere.Intersects(obsticals[i].spheres[0]))
                             {
                                 player.projectiles.Remove(projectile);
                             }
@@ -617,59 +617,59 @@ namespace _7GameDevelopmentandDesign
 
                 spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend);
 
-                for (int i = 0; i < testPik.Length; i++)
+                for (int i = 0; i < pickups.Length; i++)
                 {
-                    if (tempSphere.Intersects(testPik[i].spheres))
+                    if (tempSphere.Intersects(pickups[i].spheres))
                     {
-                        if (player.spheres[0].Intersects(testPik[i].spheres))
+                        if (player.spheres[0].Intersects(pickups[i].spheres))
                         {
                             // The health gain is added on every frame the player overlaps the
                             // pickup, not once.
-                            player.health += testPik[i].healthGain;
+                            player.health += pickups[i].healthGain;
 
-                            for (int j = 0; j < testWep.Length; j++)
+                            for (int j = 0; j < weapons.Length; j++)
                             {
                                 // Pickups are matched to weapon definitions by name, so each
                                 // pickup name must equal a definition name.
-                                if (testWep[j].name.Equals(testPik[i].name))
+                                if (weapons[j].name.Equals(pickups[i].name))
                                 {
                                     // A slot is filled only if its colour is red and it still
                                     // holds "No Weapon". Its ammo is copied from the definition.
                                     // One pickup can fill several red slots in the same frame.
                                     if (player.colorOne.Equals(Color.Red) && player.rarm.name.Equals("No Weapon"))
                                     {
-                                        player.ammor = testWep[j].ammo;
-                                        player.rarm = testWep[j];
+                                        player.ammor = weapons[j].ammo;
+                                        player.rarm = weapons[j];
                                         // Swords and knives use the blade pickup cue. Every other
                                         // weapon uses the generic one.
-                                        if (testWep[j].name.Equals("Sword") || testWep[j].name.Equals("Knife"))
+                                        if (weapons[j].name.Equals("Sword") || weapons[j].name.Equals("Knife"))
                                             soundBank.PlayCue("sword-pickup");
                                         else
                                             soundBank.PlayCue("wep-pickup");
                                     }
                                     if (player.colorTwo.Equals(Color.Red) && player.larm.name.Equals("No Weapon"))
                                     {
-                                        player.ammol = testWep[j].ammo;
-                                        player.larm = testWep[j];
-                                        if (testWep[j].name.Equals("Sword") || testWep[j].name.Equals("Knife"))
+                                        player.ammol = weapons[j].ammo;
+                                        player.larm = weapons[j];
+                                        if (weapons[j].name.Equals("Sword") || weapons[j].name.Equals("Knife"))
                                             soundBank.PlayCue("sword-pickup");
                                         else
                                             soundBank.PlayCue("wep-pickup");
                                     }
                                     if (player.colorThree.Equals(Color.Red) && player.rarmb.name.Equals("No Weapon"))
                                     {
-                                        player.ammorb = testWep[j].ammo;
-                                        player.rarmb = testWep[j];
-                                        if (testWep[j].name.Equals("Sword") || testWep[j].name.Equals("Knife"))
+                                        player.ammorb = weapons[j].ammo;
+                                        player.rarmb = weapons[j];
+                                        if (weapons[j].name.Equals("Sword") || weapons[j].name.Equals("Knife"))
                                             soundBank.PlayCue("sword-pickup");
                                         else
                                             soundBank.PlayCue("wep-pickup");
                                     }
                                     if (player.colorFour.Equals(Color.Red) && player.larmb.name.Equals("No Weapon"))
                                     {
-                                        player.ammolb = testWep[j].ammo;
-                                        player.larmb = testWep[j];
-                                        if (testWep[j].name.Equals("Sword") || testWep[j].name.Equals("Knife"))
+                                        player.ammolb = weapons[j].ammo;
+                                        player.larmb = weapons[j];
+                                        if (weapons[j].name.Equals("Sword") || weapons[j].name.Equals("Knife"))
                                             soundBank.PlayCue("sword-pickup");
                                         else
                                             soundBank.PlayCue("wep-pickup");

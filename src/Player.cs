@@ -149,7 +149,7 @@ namespace _7GameDevelopmentandDesign
 
 
 
-        public void Update(KeyboardState keyboard, Obstical[] test, GraphicsDeviceManager graphics, ContentManager content,AI[] enemies)
+        public void Update(KeyboardState keyboard, Obstical[] obsticals, GraphicsDeviceManager graphics, ContentManager content,AI[] enemies)
         {
             cursorPosition = new Vector2(Mouse.GetState().X, Mouse.GetState().Y);
             // B is the mouse's angle from screen center, taken from the vertical offset only:

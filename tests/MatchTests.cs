@@ -12,7 +12,7 @@ namespace _7GameDevelopmentandDesign.Tests
     {
         static Weapon Named(Game1 game, string name)
         {
-            return Get<Weapon[]>(game, "testWep").First(w => w.name == name);
+            return Get<Weapon[]>(game, "weapons").First(w => w.name == name);
         }
 
         static AI Enemy(Game1 game)
@@ -49,7 +49,7 @@ namespace _7GameDevelopmentandDesign.Tests
             Match(game =>
             {
                 Player player = Get<Player>(game, "player");
-                Obstical[] level = Get<Obstical[]>(game, "test");
+                Obstical[] level = Get<Obstical[]>(game, "obsticals");
                 float x = player.position.X;
                 MoveTo(game, 700, 300);
                 Hold(Keys.W);
@@ -92,7 +92,7 @@ namespace _7GameDevelopmentandDesign.Tests
             Match(game =>
             {
                 Player player = Get<Player>(game, "player");
-                Pickup[] pickups = Get<Pickup[]>(game, "testPik");
+                Pickup[] pickups = Get<Pickup[]>(game, "pickups");
                 player.position = pickups[0].location;
                 Frames(game, 1);
                 Assert.Equal("No Weapon", player.larm.name);
@@ -183,7 +183,7 @@ namespace _7GameDevelopmentandDesign.Tests
                 Hold(Keys.G);
                 Frames(game, 1);
                 Hold();
-                Assert.Single(player.projectiles).position = Get<Obstical[]>(game, "test")[0].location;
+                Assert.Single(player.projectiles).position = Get<Obstical[]>(game, "obsticals")[0].location;
                 Frames(game, 1);
                 Assert.Empty(player.projectiles);
             });
@@ -214,12 +214,12 @@ namespace _7GameDevelopmentandDesign.Tests
             {
                 Player player = Get<Player>(game, "player");
                 AI enemy = Enemy(game);
-                Pickup[] pickups = Get<Pickup[]>(game, "testPik");
+                Pickup[] pickups = Get<Pickup[]>(game, "pickups");
                 Vector3 at = enemy.position;
                 Frames(game, 3);
                 Assert.NotEqual(at, enemy.position);
 
-                enemy.position = Get<Obstical[]>(game, "test")[0].location;
+                enemy.position = Get<Obstical[]>(game, "obsticals")[0].location;
                 Frames(game, 1);
                 Assert.Equal(new Vector3(60, 0, 60), enemy.destination);
 
@@ -242,7 +242,7 @@ namespace _7GameDevelopmentandDesign.Tests
                 Assert.Equal("Pistol", enemy.rarm.name);
 
                 // One past the far corner before it has fired or picked a heading comes back inside.
-                Vector3 corner = Get<Obstical[]>(game, "test").Last().location;
+                Vector3 corner = Get<Obstical[]>(game, "obsticals").Last().location;
                 AI fresh = new AI(corner + new Vector3(5, 0, 5), enemy.body, enemy.rarm, enemy.larm, enemy.rarmb, enemy.larmb, 50, null);
                 Get<AI[]>(game, "enemies")[0] = fresh;
                 Frames(game, 1);

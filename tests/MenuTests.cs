@@ -134,11 +134,11 @@ namespace _7GameDevelopmentandDesign.Tests
                 Click(game, 60, 210);
 
                 Assert.True(Game1.made);
-                Obstical[] level = Get<Obstical[]>(game, "test");
+                Obstical[] level = Get<Obstical[]>(game, "obsticals");
                 Assert.Equal(File.ReadAllLines("C:/THEREALDEAL/Levels/biglevel.txt").Length, level.Length);
                 Vector3 corner = level[level.Length - 1].location;
-                Weapon[] weapons = Get<Weapon[]>(game, "testWep");
-                Pickup[] pickups = Get<Pickup[]>(game, "testPik");
+                Weapon[] weapons = Get<Weapon[]>(game, "weapons");
+                Pickup[] pickups = Get<Pickup[]>(game, "pickups");
                 Assert.Equal(20, pickups.Length);
                 Assert.All(pickups, p => Assert.Contains(p.name, weapons.Take(6).Select(w => w.name)));
                 Assert.All(pickups, p => Assert.True(p.location.X < corner.X && p.location.Z < corner.Z));

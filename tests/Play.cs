@@ -91,8 +91,8 @@ namespace _7GameDevelopmentandDesign.Tests
                     Frames(game, 1);
                     Click(game, 60, 210);
                 }
-                Pickup[] pickups = Get<Pickup[]>(game, "testPik");
-                float x = Get<Obstical[]>(game, "test").Last().location.X - 24;
+                Pickup[] pickups = Get<Pickup[]>(game, "pickups");
+                float x = Get<Obstical[]>(game, "obsticals").Last().location.X - 24;
                 for (int i = 0; i < pickups.Length; i++)
                     pickups[i] = new Pickup(true, 0, pickups[i].visual, pickups[i].name, new Vector3(x, 0, 20 + 8 * i));
                 body(game);
