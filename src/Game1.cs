@@ -47,7 +47,7 @@ namespace _7GameDevelopmentandDesign
 
         Texture2D start, quit, custom, up, down, cursor, shop, armorButton, enemiesButton, backgroundButton, level,help,leetsauce,dom,flashdam;
 
-        int count = 0, c = 0 ,enemyCount = 1, whichBackground = 0, whichLevel = 0;
+        int count = 0, clickLatch = 0 ,enemyCount = 1, whichBackground = 0, whichLevel = 0;
 
         double big = 5000.0;
 
@@ -351,20 +351,20 @@ namespace _7GameDevelopmentandDesign
 
                 if (upButton.Contains(Mouse.GetState().X, Mouse.GetState().Y) && menu == true)
                 {
-                    // c latches after one change, so holding the button moves a value by one step
-                    // only. It is cleared when the button is released. Enemy count stays between 1
-                    // and 25.
-                    if (Mouse.GetState().LeftButton.ToString().Equals("Pressed") && enemyCount < 25 && c < 1)
+                    // clickLatch is set by one change, so holding the button moves a value by one
+                    // step only. It is cleared when the button is released. Enemy count stays
+                    // between 1 and 25.
+                    if (Mouse.GetState().LeftButton.ToString().Equals("Pressed") && enemyCount < 25 && clickLatch < 1)
                     {
-                        c++;
+                        clickLatch++;
                         enemyCount++;
                     }
                 }
                 if (downButton.Contains(Mouse.GetState().X, Mouse.GetState().Y) && menu == true)
                 {
-                    if (Mouse.GetState().LeftButton.ToString().Equals("Pressed") && enemyCount > 1 && c < 1)
+                    if (Mouse.GetState().LeftButton.ToString().Equals("Pressed") && enemyCount > 1 && clickLatch < 1)
                     {
-                        c++;
+                        clickLatch++;
                         enemyCount--;
                     }
                 }
@@ -372,43 +372,43 @@ namespace _7GameDevelopmentandDesign
 
                 // The background and level arrows keep their indices between 0 and 3, matching the
                 // four backgrounds, thumbnails and level names.
-                if (up1.Contains(Mouse.GetState().X, Mouse.GetState().Y) && menu == true && whichBackground < 3 && c < 1)
+                if (up1.Contains(Mouse.GetState().X, Mouse.GetState().Y) && menu == true && whichBackground < 3 && clickLatch < 1)
                 {
                     if (Mouse.GetState().LeftButton.ToString().Equals("Pressed"))
                     {
-                        c++;
+                        clickLatch++;
                         whichBackground++;
                     }
                 }
-                if (down1.Contains(Mouse.GetState().X, Mouse.GetState().Y) && menu == true && whichBackground > 0 && c < 1)
+                if (down1.Contains(Mouse.GetState().X, Mouse.GetState().Y) && menu == true && whichBackground > 0 && clickLatch < 1)
                 {
                     if (Mouse.GetState().LeftButton.ToString().Equals("Pressed"))
                     {
-                        c++;
+                        clickLatch++;
                         whichBackground--;
                     }
                 }
 
-                if (up2.Contains(Mouse.GetState().X, Mouse.GetState().Y) && menu == true && whichLevel < 3 && c < 1)
+                if (up2.Contains(Mouse.GetState().X, Mouse.GetState().Y) && menu == true && whichLevel < 3 && clickLatch < 1)
                 {
                     if (Mouse.GetState().LeftButton.ToString().Equals("Pressed"))
                     {
-                        c++;
+                        clickLatch++;
                         whichLevel++;
                     }
                 }
-                if (down2.Contains(Mouse.GetState().X, Mouse.GetState().Y) && menu == true && whichLevel > 0 && c < 1)
+                if (down2.Contains(Mouse.GetState().X, Mouse.GetState().Y) && menu == true && whichLevel > 0 && clickLatch < 1)
                 {
                     if (Mouse.GetState().LeftButton.ToString().Equals("Pressed"))
                     {
-                        c++;
+                        clickLatch++;
                         whichLevel--;
                     }
                 }
 
-                if (leetbutton.Contains(Mouse.GetState().X, Mouse.GetState().Y) && Mouse.GetState().LeftButton.ToString().Equals("Pressed") && c < 1)
+                if (leetbutton.Contains(Mouse.GetState().X, Mouse.GetState().Y) && Mouse.GetState().LeftButton.ToString().Equals("Pressed") && clickLatch < 1)
                 {
-                    c++;
+                    clickLatch++;
 
                     System.Diagnostics.Process.Start("C:\\THEREALDEAL\\LEETSauce\\LeetSauce v1.0.exe"); 
                 }
@@ -421,7 +421,7 @@ namespace _7GameDevelopmentandDesign
                 // Releasing the mouse re-arms the one-step latch for all the arrow buttons and the
                 // stickman.
                 if (Mouse.GetState().LeftButton.ToString().Equals("Released"))
-                    c = 0;
+                    clickLatch = 0;
 
 
                 spriteBatch.DrawString(nioce, enemyCount.ToString(), new Vector2(640, 140), Color.DarkRed);

@@ -63,7 +63,7 @@ namespace _7GameDevelopmentandDesign
         /// One-shot gate for the shop key. B opens the shop only while this is below 1, so holding
         /// B does not reopen the shop every frame. Enter or a right click resets it.
         /// </summary>
-        int c = 0;
+        int shopLatch = 0;
 
         double B;
         SpriteFont font;
@@ -300,12 +300,12 @@ namespace _7GameDevelopmentandDesign
                 // Enter closes the shop and re-arms the B key.
                 if (keystroke[i].Equals(Keys.Enter) && Game1.buy)
                 {
-                    c = 0;
+                    shopLatch = 0;
                     Game1.buy = false;
                 }
-                if (keystroke[i].Equals(Keys.B) && !Game1.buy&&c<1)
+                if (keystroke[i].Equals(Keys.B) && !Game1.buy&&shopLatch<1)
                 {
-                    c++;
+                    shopLatch++;
                     Game1.buy = true;
                 }
                 
@@ -348,7 +348,7 @@ namespace _7GameDevelopmentandDesign
             {
                 // Right click also closes the shop and re-arms B.
                 Game1.buy = false;
-                c = 0;
+                shopLatch = 0;
                 Ray iRay = new Ray();
                 Ray iRays = new Ray();
                 bulletCase_bleft = content.Load<Model>("Content/bulletCase-bleft");//Loading the models again to make the characters know where each arm is located

@@ -59,7 +59,7 @@ namespace _7GameDevelopmentandDesign.Tests
                     game.IsFixedTimeStep = false;
                     Game1.menu = true;
                     Game1.go = Game1.made = Game1.buy = false;
-                    foreach (string setting in new[] { "whichBackground", "whichLevel", "count", "c" })
+                    foreach (string setting in new[] { "whichBackground", "whichLevel", "count", "clickLatch" })
                         typeof(Game1).GetField(setting, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(game, 0);
                     typeof(Game1).GetField("enemyCount", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(game, 1);
                     Frames(game, 2);
