@@ -80,7 +80,7 @@ namespace _7GameDevelopmentandDesign
             Vector3 vecToPlay = new Vector3(position.X - player.position.X, 0, position.Z - player.position.Z);
             // Acos returns radians in 0 to pi, and a quarter turn is added in radians as well,
             // because Draw feeds rotation straight into CreateRotationY.
-            rotation = (float)Math.Acos((double)((player.position.Z - position.Z) / vecToPlay.Length())) + MathHelper.PiOver2;
+            rotation = (float)Math.Acos((player.position.Z - position.Z) / vecToPlay.Length()) + MathHelper.PiOver2;
             // A Y of 6000 or more means the player is in the holding area; after 200 frames there
             // the player is respawned with no weapons and no ammo.
             if (player.position.Y >= 6000)
@@ -155,7 +155,7 @@ namespace _7GameDevelopmentandDesign
                         // miss.
                         if (ans > 0 && ans != null)
                         {
-                            if (!rarm.name.ToString().Equals("Sword"))
+                            if (!rarm.name.Equals("Sword"))
                                 Game1.soundBank.PlayCue("whir");
                         }
                         // The first player sphere the ray crosses takes the shot; one shot hits
@@ -186,7 +186,7 @@ namespace _7GameDevelopmentandDesign
                 }
                 // With a sword, body contact alone sends the player to the holding area, with no
                 // damage or fire-rate check.
-                if (rarm.name.ToString().Equals("Sword"))
+                if (rarm.name.Equals("Sword"))
                 {
                     foreach (BoundingSphere sphere in player.spheres)
                     {

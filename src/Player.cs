@@ -129,7 +129,7 @@ namespace _7GameDevelopmentandDesign
             cursor = c;
             height = h;
             width = w;
-            aspectRatio = ((float)width) / ((float)height);
+            aspectRatio = (float)width / height;
             font = f;
             // One bounding sphere per body mesh. Each keeps its mesh's radius but is centered on
             // the player's position, not on the mesh. Update re-centers all of them every call.
@@ -329,7 +329,7 @@ namespace _7GameDevelopmentandDesign
             // One wheel notch is 120 units, so this counts notches, with the sign flipped. The
             // result is clamped to 0..19 and spreads the back arms apart in Draw: slot 3 turns by
             // -newScroll and slot 4 by +newScroll.
-            newScroll = -1 * ((int)Mouse.GetState().ScrollWheelValue / 120);
+            newScroll = -1 * (Mouse.GetState().ScrollWheelValue / 120);
             if (newScroll < 0)
             {
                 newScroll = 0;
@@ -580,10 +580,10 @@ namespace _7GameDevelopmentandDesign
             if (i == 2)
             {
                 if (Mouse.GetState().Y < height / 2)
-                    i = (int)(-1 * (Mouse.GetState().Y));
+                    i = -1 * Mouse.GetState().Y;
                 else
                 {
-                    i = (int)(-1 * (Mouse.GetState().X));
+                    i = -1 * Mouse.GetState().X;
                 }
                 // In this branch both divisions are integer ones. Offsets under 150 px give no
                 // movement.
