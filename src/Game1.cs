@@ -49,8 +49,6 @@ namespace _7GameDevelopmentandDesign
 
         int count = 0, clickLatch = 0 ,enemyCount = 1, whichBackground = 0, whichLevel = 0;
 
-        double big = 5000.0;
-
         public AudioEngine audioEngine;
         public WaveBank waveBank;
         public static SoundBank soundBank;
@@ -206,14 +204,11 @@ namespace _7GameDevelopmentandDesign
 
            
 
-                int a = 1;
-
                 int whichWep = 0;
                 for (int i = 0; i < pickups.Length; i++)
                 {
                     for (int j = 0; j < 7000; j++)
                     {
-                        a *= j;
                         whichWep = new Random().Next(0, 6);
                     }
 
@@ -234,7 +229,6 @@ namespace _7GameDevelopmentandDesign
                 for (int i = 0; i < enemiesTotal; i++)
                 {
                     enemies[i] = new AI(new Vector3(10, 0, 10), content.Load<Model>("Content/therealdeal"), gun, gun, gun, gun, 50, content.Load<Texture2D>("Content/gunfire"));
-                    Math.Pow(big, big);
                 }
 
                 Weapon empty = new Weapon(content.Load<Model>("Content/rarm"), content.Load<Model>("Content/larm"), content.Load<Model>("Content/rarmb"), content.Load<Model>("Content/larmb"), 0, "No Weapon", 0, new Bullet(0, false, 0, 0, null, Vector3.Zero, Vector3.Zero));

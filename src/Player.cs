@@ -356,16 +356,13 @@ namespace _7GameDevelopmentandDesign
 
                 Matrix[] transformrb = new Matrix[bulletCase_bright.Bones.Count];
                 bulletCase_bright.CopyAbsoluteBoneTransformsTo(transformrb);
-                // armRotater is already in radians, as Draw and the throw use it. Both back-arm
-                // rays start at the player's position with Y=1 before normalizing and negation, so
-                // they angle downward.
-                float angle = armRotater;
-
-                float datax1 = (float)Math.Sin(angle), dataz1 = (float)Math.Cos(angle);
+                // armRotater and armRotatel are already in radians, as Draw and the throw use them.
+                // Both back-arm rays start at the player's position with Y=1 before normalizing
+                // and negation, so they angle downward.
+                float datax1 = (float)Math.Sin(armRotater), dataz1 = (float)Math.Cos(armRotater);
                 Vector3 shootersb = new Vector3(datax1, 1, dataz1);
                 shootersb.Normalize();
-                angle = armRotatel;
-                float datax2 = (float)Math.Sin(angle), dataz2 = (float)Math.Cos(angle);
+                float datax2 = (float)Math.Sin(armRotatel), dataz2 = (float)Math.Cos(armRotatel);
                 Vector3 shootersl = new Vector3(datax2, 1, dataz2);
                 shootersl.Normalize();
                 iRay = new Ray(position,
