@@ -65,7 +65,7 @@ namespace _7GameDevelopmentandDesign
         /// </summary>
         int shopLatch = 0;
 
-        double B;
+        double cursorAngle;
         SpriteFont font;
         int newScroll;
         public BoundingSphere[] spheres;
@@ -152,13 +152,14 @@ namespace _7GameDevelopmentandDesign
         public void Update(KeyboardState keyboard, Obstical[] obsticals, GraphicsDeviceManager graphics, ContentManager content,AI[] enemies)
         {
             cursorPosition = new Vector2(Mouse.GetState().X, Mouse.GetState().Y);
-            // B is the mouse's angle from screen center, taken from the vertical offset only:
-            // -asin(dy / distance). Example: a mouse 100 px straight above center gives dy=-100,
-            // distance=100, so B = pi/2. Asin only covers -pi/2..pi/2, so left and right of center
-            // give the same B. Draw tells them apart with the X > width/2 test. With the mouse
-            // exactly at center the quotient is 0/0, and B is taken as 0 instead of NaN.
-            B = -1 * Math.Asin((Mouse.GetState().Y - (height / 2)) / Math.Sqrt(Math.Pow((Mouse.GetState().X - (width / 2)), 2) + Math.Pow((Mouse.GetState().Y - (height / 2)), 2)));
-            if (double.IsNaN(B)) B = 0;
+            // cursorAngle is the mouse's angle from screen center, taken from the vertical offset
+            // only: -asin(dy / distance). Example: a mouse 100 px straight above center gives
+            // dy=-100, distance=100, so cursorAngle = pi/2. Asin only covers -pi/2..pi/2, so left
+            // and right of center give the same cursorAngle. Draw tells them apart with the
+            // X > width/2 test. With the mouse exactly at center the quotient is 0/0, and
+            // cursorAngle is taken as 0 instead of NaN.
+            cursorAngle = -1 * Math.Asin((Mouse.GetState().Y - (height / 2)) / Math.Sqrt(Math.Pow((Mouse.GetState().X - (width / 2)), 2) + Math.Pow((Mouse.GetState().Y - (height / 2)), 2)));
+            if (double.IsNaN(cursorAngle)) cursorAngle = 0;
             Keys[] keystroke = keyboard.GetPressedKeys();
 
 
@@ -626,8 +627,8 @@ namespace _7GameDevelopmentandDesign
                 foreach (BasicEffect effect in mesh.Effects)
                 {
                     effect.EnableDefaultLighting();
-                    // Mirrors the body for cursors right of center, since B alone cannot tell left
-                    // from right.
+                    // Mirrors the body for cursors right of center, since cursorAngle alone cannot
+                    // tell left from right.
                     if (Mouse.GetState().X > width / 2)
                     {
                         newerangle = 89.8f;
@@ -642,7 +643,7 @@ namespace _7GameDevelopmentandDesign
                     // so each part turns about its own origin and is then placed at the player's
                     // position.
                     effect.World = transforms[mesh.ParentBone.Index]
-                               * Matrix.CreateRotationY(firstQuad * (newerangle - (float)(B) + newerangle) +
+                               * Matrix.CreateRotationY(firstQuad * (newerangle - (float)cursorAngle + newerangle) +
                                      90.2f)
                                * Matrix.CreateTranslation(position);
                     effect.View = Matrix.CreateLookAt(cameraPosition, position,
@@ -672,7 +673,7 @@ namespace _7GameDevelopmentandDesign
                         firstQuad = 1;
                     }
                     effect.World = transforms[mesh.ParentBone.Index]
-                                    * Matrix.CreateRotationY(firstQuad * (newerangle - (float)(B) + newerangle) +
+                                    * Matrix.CreateRotationY(firstQuad * (newerangle - (float)cursorAngle + newerangle) +
                                      90f)
                                      * Matrix.CreateTranslation(position);
                     effect.View = view;
@@ -698,7 +699,7 @@ namespace _7GameDevelopmentandDesign
                         firstQuad = 1;
                     }
                     effect.World = transforms[mesh.ParentBone.Index]
-                               * Matrix.CreateRotationY(firstQuad * (newerangle - (float)(B) + newerangle) +
+                               * Matrix.CreateRotationY(firstQuad * (newerangle - (float)cursorAngle + newerangle) +
                                     90f)
                                * Matrix.CreateTranslation(position);
                     effect.View = Matrix.CreateLookAt(cameraPosition, position,
@@ -742,7 +743,7 @@ namespace _7GameDevelopmentandDesign
                     }
                     // The angle is stored for Update, which uses it as the firing and throwing
                     // direction for slot 3. It must stay consistent with what is drawn here.
-                    armRotater = firstQuad * (newerangle - (float)(B) + newerangle) + 90f - newScroll;
+                    armRotater = firstQuad * (newerangle - (float)cursorAngle + newerangle) + 90f - newScroll;
                     effect.World = transforms[mesh.ParentBone.Index]
                                     * Matrix.CreateRotationY(armRotater)
                                      * Matrix.CreateTranslation(position);
@@ -772,7 +773,7 @@ namespace _7GameDevelopmentandDesign
                     }
                     // Slot 4 turns the opposite way from slot 3 by the scroll amount, so scrolling
                     // fans the two back arms apart.
-                    armRotatel = firstQuad * (newerangle - (float)(B) + newerangle) + 90f + newScroll;
+                    armRotatel = firstQuad * (newerangle - (float)cursorAngle + newerangle) + 90f + newScroll;
                     effect.World = transforms[mesh.ParentBone.Index]
                                     * Matrix.CreateRotationY(armRotatel)
                                      * Matrix.CreateTranslation(position);
@@ -814,9 +815,9 @@ namespace _7GameDevelopmentandDesign
                     firstQuad = -1;
                 }
                 // The muzzle sprite is anchored at screen center, where the player sits under the
-                // fixed camera, and turned by the same B-based angle as the arms.
+                // fixed camera, and turned by the same cursorAngle-based turn as the arms.
                 spriteBatch.Draw(shoot, new Rectangle(width / 2, height / 2, 120, 48), null, Color.White,
-                               firstQuad * (newerangle - (float)(B) + newerangle + 90.2f), new Vector2(5, 5), SpriteEffects.None, 0);
+                               firstQuad * (newerangle - (float)cursorAngle + newerangle + 90.2f), new Vector2(5, 5), SpriteEffects.None, 0);
                 flashFire = false;
             }
             
