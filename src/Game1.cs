@@ -463,12 +463,12 @@ namespace _7GameDevelopmentandDesign
                 // window.
                 spriteBatch.Draw(backgrounds[whichBackground], new Rectangle(0, 0, backgrounds[whichBackground].Width, backgrounds[whichBackground].Height), Color.White);
 
-                Rectangle what = new Rectangle(225, 125, dom.Width, dom.Height);
+                Rectangle domOverlay = new Rectangle(225, 125, dom.Width, dom.Height);
 
                 // A player Y of exactly 6000 shows the dom overlay. The comparison is exact, so
                 // only that value triggers it.
                 if (player.position.Y.Equals(6000))
-                    spriteBatch.Draw(dom, what, Color.DarkRed);
+                    spriteBatch.Draw(dom, domOverlay, Color.DarkRed);
 
                 // The damage flash lasts one frame. hit is cleared right after it is drawn and
                 // must be set again to flash again.
